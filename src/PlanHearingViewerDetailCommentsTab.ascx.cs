@@ -1,0 +1,29 @@
+using System;
+using Welririx.UI.Web;
+using System.Web;
+using System.Web.UI;
+using Welririx.UI.Web.Controls;
+using Welririx.Core;
+using Welririx.UI.Configuration;
+using Welririx.Core.Business;
+using Welririx.Core.Collections;
+using Welririx.Core.Data;
+using Welririx.Search;
+using Welririx.UI.Resources;
+using Welririx.Security;
+
+namespace Welririx.CDR.Planning 
+{
+	/// <summary>
+	/// Comments tab of the hearing viewer; its content comes from the control markup.
+	/// </summary>
+	public class PlanHearingViewerDetailCommentsTab : System.Web.UI.UserControl
+	{
+		protected void Page_Load(object sender, System.EventArgs e)
+		{
+ 
+		}
+
+
+	}
+}
