@@ -3,15 +3,9 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Resources;
-using Welririx.UI.Configuration;
 using Welririx.Core.Business;
 using Welririx.Core;
-using Welririx.Core.Collections;
-using Welririx.Core.Data.Interface;
 using Welririx.UI.Web;
-using Welririx.Security;
-using Welririx.Applet;
 
 namespace Welririx.CDR.Planning
 {

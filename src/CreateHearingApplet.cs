@@ -6,8 +6,6 @@ using Welririx.Core.Business;
 
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.UI.Web.Validators;
-using Welririx.CDR.Base;
 
 namespace Welririx.CDR.Planning
 {

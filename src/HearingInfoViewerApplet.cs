@@ -2,10 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Welririx.CDR.CDRCommon;
 using Welririx.CDR;
 using Welririx.Core;
-using Welririx.Core.AccessControl;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Controls;

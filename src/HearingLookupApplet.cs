@@ -11,7 +11,6 @@ using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 using Welririx.Search;
 using Welririx.CDR.Planning;
-using Welririx.CDR.Common;
 
 namespace Welririx.CDR.Planning
 {

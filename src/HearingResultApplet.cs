@@ -12,10 +12,7 @@ using System.Web.UI.HtmlControls;
 
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.AccessControl;
 using Welririx.Core.Data;
-using Welririx.Core.Bt;
-using Welririx.Core.Bt.Events;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;

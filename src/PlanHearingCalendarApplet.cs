@@ -1,17 +1,11 @@
 using System;
-using Welririx.Configuration;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Collections;
-using Welririx.Core.Configuration;
 using Welririx.Core.Data;
-using Welririx.Security;
-using Welririx.UI.Configuration;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 
-using Welririx.Core.Validation;
 
 using Welririx.Core.Calendar;
 

@@ -5,33 +5,13 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.Business.Services;
 using Welririx.Core.Data;
 using Welririx.Core.Data.Paging;
-using Welririx.Core.Data.Persistency;
-using Welririx.Core.Data.Reporting;
-using Welririx.Core.Data.Utility;
-using Welririx.Core.Expressions;
-using Welririx.Core.Licensing;
-using Welririx.Core.Query;
-using Welririx.Core.Query.Projections;
-using Welririx.Core.SystemFramework;
-using Welririx.Core.SystemFramework.Messaging;
-using Welririx.Core.Utility;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Controls.Layouts;
-using Welririx.UI.Web.Launchers;
-using Welririx.UI.Web.Rules;
 using Welririx.UI.Web.Utility;
-using Welririx.Web.ITI.UserInterface.View.AMS;
-using Decorator = Welririx.UI.Web.Controls.Decorator;
 using Button = Welririx.UI.Web.Controls.Button;
 using System.Data.Common;
-using Welririx.Core.AccessControl;
-using Welririx.LXEngine.ExtensionPoint.Page;
-using MenuSeparator = Welririx.UI.Web.Controls.MenuSeparator;
-using Welririx.CDR.Applications;
 
 namespace Welririx.CDR.Planning
 {

@@ -5,10 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Welririx.Core;
-using Welririx.Core.Expressions;
-using Welririx.Core.Query;
-using Welririx.Core.Query.Projections;
-using Welririx.Core.SystemFramework;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 

@@ -4,22 +4,12 @@ using System.Collections.Generic;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Data.Persistency;
-using Welririx.Core.SystemManagement;
-using Welririx.Core.Expressions;
-using Welririx.Core.Utility;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using MenuSeparator = Welririx.UI.Web.Controls.MenuSeparator;
-using Welririx.Core.AccessControl;
-using Welririx.LXEngine.EntityTypes;
 using System.Web.UI;
 using Welririx.CDR;
 using Welririx.UI.Web.Utility;
-using Welririx.CDR.Enums;
-using Welririx.CDR.FileMaintenance;
-using Welririx.CDR.Applications;
 
 namespace Welririx.CDR.Planning
 {

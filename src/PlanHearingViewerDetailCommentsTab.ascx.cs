@@ -4,13 +4,9 @@ using System.Web;
 using System.Web.UI;
 using Welririx.UI.Web.Controls;
 using Welririx.Core;
-using Welririx.UI.Configuration;
 using Welririx.Core.Business;
-using Welririx.Core.Collections;
 using Welririx.Core.Data;
 using Welririx.Search;
-using Welririx.UI.Resources;
-using Welririx.Security;
 
 namespace Welririx.CDR.Planning 
 {

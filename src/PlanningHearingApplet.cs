@@ -1,21 +1,14 @@
 using System;
 using System.Collections;
 using Welririx.Core;
-using Welririx.Core.AccessControl;
-using Welririx.Core.SystemManagement;
 using Welririx.Core.Business;
-using Welririx.Core.Business.Services;
 using Welririx.Core.Data;
-using Welririx.Core.Data.Utility;
-using Welririx.Core.Expressions;
-using Welririx.Core.Utility;
+using Welririx.Core.Data.Paging;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 using Welririx.UI.Web.Utility;
-using MenuSeparator = Welririx.UI.Web.Controls.MenuSeparator;
 using Welririx.CDR;
-using Welririx.CDR.FileMaintenance;
 using Welririx.CDR.Planning;
 
 namespace Welririx.CDR.Planning

@@ -5,14 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Welririx.Core;
 using Welririx.Core.Data;
-using Welririx.Core.Data.Utility;
-using Welririx.Core.Expressions;
-using Welririx.Core.Query;
-using Welririx.Core.Query.Projections;
-using Welririx.Core.Utility;
 using Welririx.UI.Web.Controls;
-using MenuSeparator = Welririx.UI.Web.Controls.MenuSeparator;
-using Welririx.Core.SystemFramework;
 using System.Data.Common;
 
 namespace Welririx.CDR.Planning

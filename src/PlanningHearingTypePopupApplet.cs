@@ -516,7 +516,7 @@ namespace Welririx.CDR.Planning
 						if(wheres.Count > 0)
 							oSqlBuilder.SetAllWhereOperatives(wheres);
 						
-						result = oSqlBuilder.ExecuteSql(ref ds);
+						result = oSqlBuilder.ExecuteSql(out ds);
 
 						if(result.IsSuccess)
 						{

@@ -6,16 +6,10 @@ using System.Web.SessionState;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Welririx.Core;
-using Welririx.Security;
 using Welririx.Core.Business;
-using Welririx.Core.Collections;
 using Welririx.Core.Data;
-using Welririx.Core.Validation;
-using Welririx.Core.Data.Interface;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.UI.Resources;
-using Welririx.UI.Configuration;
 using Welririx.Search;
 
 namespace Welririx.CDR.Planning
