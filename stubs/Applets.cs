@@ -207,10 +207,15 @@ namespace Welririx.UI.Web
 			return null;
 		}
 
+		/// <summary>A control's value; a dropdown posts its first item until another is picked, and nothing without items.</summary>
 		public object GetControlValue(string id)
 		{
 			string name = NameOf(id);
-			return name == null ? null : VContext.ControlValues[name];
+			object value = name == null ? null : VContext.ControlValues[name];
+			DropDownBox dd = FindControl(id) as DropDownBox;
+			if (dd != null && dd.Items.Count == 0) return null;
+			if (dd != null && Converter.CastToString(value).Length == 0) return dd.Items[0].Value;
+			return value;
 		}
 		public object GetControlValueContaining(string part) { string n = NameContaining(part); return n == null ? null : VContext.ControlValues[n]; }
 		public object GetControlValContaining(string part) { return GetControlValueContaining(part); }
