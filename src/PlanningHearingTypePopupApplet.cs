@@ -105,7 +105,7 @@ namespace Welririx.CDR.Planning
 				this.SaveStateValue(HEARINGTYPE, strHearingType); 
 			}
 			
-			result = base.InitView();
+			result = InitView();
 			return result;
 		}
 

@@ -66,7 +66,11 @@ namespace Welririx.UI.Web.Controls
 		public bool DisabledCanEdit = true;
 	}
 
-	public class CheckBox : WebControl { }
+	public class CheckBox : WebControl
+	{
+		/// <summary>Ticked when the page opens.</summary>
+		public bool Checked;
+	}
 
 	public class DropDownItem
 	{
