@@ -198,13 +198,13 @@ namespace Welririx.UI.Web
 			return GetDecoratedName(id) ?? id;
 		}
 
+		/// <summary>The name equal to part, else the one ending with it, else one containing it.</summary>
 		private string NameContaining(string part)
 		{
-			foreach (object key in VContext.ControlValues.Keys)
-			{
-				if (key.ToString().Contains(part)) return key.ToString();
-			}
-			return null;
+			if (part == null) return null;
+			if (VContext.ControlValues.ContainsKey(part)) return part;
+			string[] names = VContext.ControlValues.Keys.Cast<object>().Select(k => k.ToString()).OrderBy(k => k).ToArray();
+			return names.FirstOrDefault(k => k.EndsWith(part)) ?? names.FirstOrDefault(k => k.Contains(part));
 		}
 
 		/// <summary>A control's value; a dropdown posts its first item until another is picked, and nothing without items.</summary>
