@@ -13,7 +13,7 @@ namespace Welririx.Example
 	public static class Program
 	{
 		const string Usage = "open MONIKER [ARGS] | type ID TEXT | press ID | popup ID | select GRID [KEYS] | zoom GRID KEY"
-			+ " | add GRID | change GRID KEY | delete GRID KEY | tab ID | answer Yes|No | close";
+			+ " | add GRID | change GRID KEY | delete GRID KEY | cell GRID KEY COLUMN TEXT | tab ID | answer Yes|No | close";
 
 		public static int Main(string[] args)
 		{
@@ -73,6 +73,7 @@ namespace Welririx.Example
 				case "add": WebHost.RowAdd(w[1]); break;
 				case "change": WebHost.RowChange(w[1], w[2]); break;
 				case "delete": WebHost.RowDelete(w[1], w[2]); break;
+				case "cell": WebHost.EditCell(w[1], w[2], w[3], string.Join(" ", w.Skip(4))); break;
 				case "tab": WebHost.ShowTab(w[1]); break;
 				case "answer": WebHost.Answer(w[1]); break;
 				case "close": WebHost.Close(); break;

@@ -282,6 +282,12 @@ namespace Welririx.UI.Web
 		private const string KeysState = "InfoViewer.Keys";
 		private const string CompState = "InfoViewer.Component";
 
+		/// <summary>A viewer opens its page.</summary>
+		public override Result InitView()
+		{
+			return OpenWindow(PageUrl, 800, 600);
+		}
+
 		public Result InitInfoViewer(object key, string componentId)
 		{
 			SaveStateValue(KeyState, key);
@@ -303,10 +309,15 @@ namespace Welririx.UI.Web
 		public virtual Result InfoNextButtonClicked(object val, bool windowClosed) { return Moved(val); }
 		public virtual Result InfoPreviousButtonClicked(object val, bool windowClosed) { return Moved(val); }
 
+		/// <summary>The viewer's component is loaded by the key moved to.</summary>
 		private Result Moved(object val)
 		{
 			SaveStateValue(KeyState, val);
-			return Result.Success;
+			BusinessObject comp = CompList.GetByID((string)GetStateValue(CompState)) as BusinessObject;
+			if (comp == null || Converter.CastToString(val).Length == 0) return Result.Success;
+			bool intKey = EntityInfo.Of(comp.GetType()).Key.PropertyType == typeof(int);
+			comp.KeyValue = intKey ? (object)Converter.CastToInt(val) : Converter.CastToString(val);
+			return comp.LoadByKey();
 		}
 
 		/// <summary>Fired by the viewer's Next button.</summary>
@@ -327,9 +338,15 @@ namespace Welririx.UI.Web
 		/// <summary>Validates the page and stores the viewer's component.</summary>
 		public virtual Result DefaultUpdateRule()
 		{
-			if (!ValidatePageControls()) return new Result(4204, ResultSeverity.Error, "Validation failed");
+			if (!ValidatePageControls()) return new Result(4204, ResultSeverity.Error, "");
+			// The component is stored with the rows its grids changed.
 			IServerLogical comp = CompList.GetByID((string)GetStateValue(CompState)) as IServerLogical;
-			return comp == null ? Result.Success : comp.Update();
+			if (comp == null) return Result.Success;
+			bool recursive = comp.ProcessCollectionsRecursively;
+			comp.ProcessCollectionsRecursively = true;
+			Result result = comp.Update();
+			comp.ProcessCollectionsRecursively = recursive;
+			return result;
 		}
 
 		public virtual Result DefaultSaveRule() { return DefaultUpdateRule(); }

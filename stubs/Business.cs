@@ -259,6 +259,16 @@ namespace Welririx.Core.Business
 
 		protected abstract Type ItemType { get; }
 
+		/// <summary>A new item for the collection, keyed by its hash code until it is stored.</summary>
+		internal BusinessObject NewItem()
+		{
+			BusinessObject item = (BusinessObject)Activator.CreateInstance(ItemType);
+			item.UserInfo = UserInfo;
+			item.KeyValue = item.GetHashCode();
+			m_items.Add(item);
+			return item;
+		}
+
 		public int Count { get { return m_items.Count; } }
 		public IEnumerator GetEnumerator() { return m_items.ToList().GetEnumerator(); }
 

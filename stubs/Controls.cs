@@ -170,7 +170,7 @@ namespace Welririx.UI.Web.Controls
 					foreach (GridColumn col in Columns)
 					{
 						object v = table.Table.Columns.Contains(col.Bind) ? dr[col.Bind] : null;
-						row.Cells.Add(new GridCell(col, v is DBNull ? null : v));
+						row.Cells.Add(new GridCell(col, v));
 					}
 				}
 				row.Key = row.KeyCell.Value;

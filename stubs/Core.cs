@@ -28,7 +28,7 @@ namespace Welririx.Core
 		public Result(object source, long code, ResultSeverity severity, string description) : this(code, severity, description) { }
 
 		public static Result Success { get { return new Result(0, ResultSeverity.Success, ""); } }
-		public static Result NoDataFound { get { return new Result(100, ResultSeverity.Information, "No data found"); } }
+		public static Result NoDataFound { get { return new Result(100, ResultSeverity.Information, ""); } }
 
 		public bool IsSuccess { get { return Severity < ResultSeverity.Error; } }
 		public bool HasFailed { get { return !IsSuccess; } }

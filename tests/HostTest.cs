@@ -33,6 +33,14 @@ namespace Welririx.Tests
 		public void Dispose()
 		{
 			File.Delete(m_db);
+			File.Delete(m_db + ".rights");
+		}
+
+		/// <summary>Signs in a user who is granted just these access paths.</summary>
+		protected void Grant(params string[] paths)
+		{
+			File.WriteAllLines(m_db + ".rights", paths);
+			ServerApplication.Settings["Rights"] = m_db + ".rights";
 		}
 
 		protected static object Field(string id)

@@ -1,0 +1,2 @@
+<%@ Control Language="c#" %>
+<wx:AttachmentsCtl id="AttachmentsCtl1" runat="server" />
