@@ -13,7 +13,7 @@ namespace Welririx.Example
 	public static class Program
 	{
 		const string Usage = "open MONIKER [ARGS] | type ID TEXT | press ID | popup ID | select GRID [KEYS] | zoom GRID KEY"
-			+ " | add GRID | change GRID KEY | delete GRID KEY | cell GRID KEY COLUMN TEXT | tab ID | answer Yes|No | close";
+			+ " | add GRID | change GRID KEY | delete GRID KEY | cell GRID KEY COLUMN TEXT | tab ID | drag KEY DATE [EMPLOYEE] | answer Yes|No | close";
 
 		public static int Main(string[] args)
 		{
@@ -75,6 +75,7 @@ namespace Welririx.Example
 				case "delete": WebHost.RowDelete(w[1], w[2]); break;
 				case "cell": WebHost.EditCell(w[1], w[2], w[3], string.Join(" ", w.Skip(4))); break;
 				case "tab": WebHost.ShowTab(w[1]); break;
+				case "drag": WebHost.Drag(w[1], w[2], w.Length > 3 ? w[3] : ""); break;
 				case "answer": WebHost.Answer(w[1]); break;
 				case "close": WebHost.Close(); break;
 				default: throw new ArgumentException("Commands: " + Usage);

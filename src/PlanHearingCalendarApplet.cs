@@ -70,8 +70,8 @@ namespace Welririx.CDR.Planning
 				// added; otherwise every hearing in the range is loaded.
 				if (showCompleted == false)
 				{
-					//Filter the completed items.
-					parms.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearing.HearingResult.Code", ComparisonOperator.DoesNotEqual, " "));
+					//Filter out the completed items: keep the hearings without a result.
+					parms.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearing.HearingResult.Code", ComparisonOperator.IsNull, " "));
 				}
 
 				//Load result
@@ -140,8 +140,8 @@ namespace Welririx.CDR.Planning
 
 					if (showCompleted == false)
 					{
-						//Filter the completed items.
-						parms.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearing.HearingResult.Code", ComparisonOperator.DoesNotEqual, " "));
+						//Filter out the completed items: keep the hearings without a result.
+						parms.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearing.HearingResult.Code", ComparisonOperator.IsNull, " "));
 					}
 
 					//Load result

@@ -71,3 +71,105 @@ namespace Welririx.Core.Calendar
 		}
 	}
 }
+
+namespace Welririx.UI.Web
+{
+	using System.Linq;
+	using Welririx.Core.Calendar;
+	using Welririx.UI.Web.Controls;
+
+	/// <summary>
+	/// The framework's calendar screen, plain: it holds a populator applet (given by moniker) and asks it
+	/// for the month (summary) or day (detail) items of the date typed, with the "show completed" and
+	/// "show unassigned" choices; a zoom on an item is a double-click, Drag moves an item to another day.
+	/// </summary>
+	public class CalendarApplet : VisualApplet
+	{
+		private const string PopulatorState = "Calendar.Populator";
+		private const string ViewState = "Calendar.View";
+
+		public Result InitView(string populatorMoniker)
+		{
+			Result result = CallChildApplet(populatorMoniker, null);
+			SaveStateValue(PopulatorState, WebHost.Instances.Last(i => i.Parent == Instance).InstanceId);
+			SaveStateValue(ViewState, "Month");
+			return result + WebHost.OpenCalendarWindow(this);
+		}
+
+		protected override Result InitialLoad() { return Show(); }
+
+		private AppletInstance Populator { get { return WebHost.Instances.First(i => i.InstanceId == (string)GetStateValue(PopulatorState)); } }
+
+		private DateTime Date
+		{
+			get
+			{
+				object d = GetControlValue("ebDate");
+				return d is DateTime && (DateTime)d != DateTime.MinValue ? (DateTime)d : ServerApplication.GetDateToday();
+			}
+		}
+
+		private Result Ask(Func<ICalendarPopulator, Result> call)
+		{
+			return WebHost.Request(Populator, null, null, a => call((ICalendarPopulator)a));
+		}
+
+		public Result OnMonth() { SaveStateValue(ViewState, "Month"); return Show(); }
+		public Result OnDay() { SaveStateValue(ViewState, "Day"); return Show(); }
+		/// <summary>A child of the populator closed: the items are asked for again.</summary>
+		public Result RefreshForChild() { return Show(); }
+
+		private Result Show()
+		{
+			bool completed = (bool)GetControlValue("cbShowCompleted");
+			bool unassigned = (bool)GetControlValue("cbShowUnassigned");
+			DateTime date = Date.Date;
+			if ((string)GetStateValue(ViewState) == "Month")
+			{
+				SummaryCalendarItemCollection items = new SummaryCalendarItemCollection();
+				items.BeginRange = new DateTime(date.Year, date.Month, 1);
+				items.EndRange = items.BeginRange.AddMonths(1);
+				Result result = Ask(p => p.GetSummaryCalendarItems(items, new string[0], completed, unassigned));
+				return result + Rows(items.Select(i => new object[] { i.Date.ToString("yyyy-MM-dd"), i.Date, i.Text, "" }));
+			}
+			DetailCalendarItemCollection details = Day(date, completed, unassigned);
+			return Rows(details.Select(i => new object[] { i.Key, i.Start, i.Type, i.Description }));
+		}
+
+		private DetailCalendarItemCollection Day(DateTime date, bool completed, bool unassigned)
+		{
+			DetailCalendarItemCollection items = new DetailCalendarItemCollection();
+			items.BeginRange = date;
+			items.EndRange = date;
+			Ask(p => p.GetDetailCalendarItems(items, new string[0], completed, unassigned));
+			return items;
+		}
+
+		private Result Rows(IEnumerable<object[]> rows)
+		{
+			GridState gs = (GridState)GetControlValue("gdItems");
+			gs.Rows.Clear();
+			foreach (object[] r in rows)
+			{
+				GridState.GridRow row = new GridState.GridRow { Key = r[0] };
+				for (int i = 0; i < r.Length; i++) row.Cells.Add(new GridState.GridCell(gs.Columns[i], r[i]));
+				gs.Rows.Add(row);
+			}
+			return Result.Success;
+		}
+
+		/// <summary>A double-click on an item.</summary>
+		public Result OnZoomItem(object key) { return Ask(p => p.OnZoom(Converter.CastToString(key))); }
+
+		/// <summary>An item dragged onto a day (and an employee, when one is given); that day is shown.</summary>
+		public Result OnDrag(string key, DateTime date, string employeeId)
+		{
+			DetailCalendarItemCollection items = Day(date.Date, (bool)GetControlValue("cbShowCompleted"), (bool)GetControlValue("cbShowUnassigned"));
+			Result result = Ask(p => p.OnRescheduleItem(key, employeeId, date, items));
+			SaveStateValue(ViewState, "Day");
+			SetControlValue("ebDate", date.Date);
+			Rows(items.Select(i => new object[] { i.Key, i.Start, i.Type, i.Description }));
+			return result;
+		}
+	}
+}
