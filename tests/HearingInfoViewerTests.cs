@@ -169,6 +169,9 @@ namespace Welririx.Tests
 			Assert.True(Shown("tabPage2"));
 			WebHost.Press("btEdit");
 			Assert.Equal("Message: You do not have access to edit this hearing.", Messages);
+			WebHost.ShowTab("tabPage2");
+			WebHost.Type("ebResult", "APPR");
+			Assert.Equal("Message: ebResult cannot be edited.", Messages);
 		}
 	}
 }
