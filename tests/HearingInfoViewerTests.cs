@@ -163,7 +163,7 @@ namespace Welririx.Tests
 		[Fact]
 		public void EditWithoutUpdateRightsIsRefused()
 		{
-			Grant("CDR/Planning/Status Codes", "CDR/Planning/Application Types/Subdivision/Hearing/PUBLIC/View Hearing/View Record Results");
+			Grant("CDR/Planning/Status Codes", "CDR/Planning/Application Types/Subdivision/Hearing/PUBLIC/View Hearing/View Record Results/View Record Results");
 			View("2");
 			Assert.False(Shown("tabPage1"));
 			Assert.True(Shown("tabPage2"));
