@@ -20,7 +20,7 @@ namespace Welririx.UI.Web.Events
 
 namespace Welririx.UI.Web
 {
-	public enum PageValidationMode { None, UI, Component }
+	public enum PageValidationMode { UI }
 
 	/// <summary>What one request knows: the applet instance, its window, the control that fired, the session.</summary>
 	public class VContext

@@ -134,10 +134,6 @@ namespace Welririx.UI.Web.Controls
 		public bool CanAdd = true;
 		public bool CanEdit = true;
 		public bool CanDelete = true;
-		/// <summary>Set by Refresh: the grid is filled from its binding again.</summary>
-		public bool NeedsRefresh;
-		/// <summary>Rows given by AddData, kept until the next AddData or ClearData.</summary>
-		public bool HasData;
 
 		public GridRowCollection SelectedRows
 		{
@@ -151,8 +147,9 @@ namespace Welririx.UI.Web.Controls
 
 		public object SelectedKey { get { GridRowCollection s = SelectedRows; return s.Count > 0 ? s[0].Key : null; } }
 
-		public Result Refresh(bool reload) { NeedsRefresh = true; return Result.Success; }
-		public Result ClearData() { Rows.Clear(); HasData = false; return Result.Success; }
+		/// <summary>A bound grid is filled from its binding after every action anyway.</summary>
+		public Result Refresh(bool reload) { return Result.Success; }
+		public Result ClearData() { Rows.Clear(); return Result.Success; }
 		public Result ClearSelections() { SelectedKeys.Clear(); return Result.Success; }
 
 		public Result AddData(DataTablePager table)
@@ -176,7 +173,6 @@ namespace Welririx.UI.Web.Controls
 				row.Key = row.KeyCell.Value;
 				Rows.Add(row);
 			}
-			HasData = true;
 			return Result.Success;
 		}
 
@@ -288,8 +284,8 @@ namespace Welririx.UI.Web.Controls
 
 	public class CmdShowMessageBox
 	{
-		public enum MessageBoxType { OK, YesNo }
-		public enum MessageBoxButton { OK, Yes, No }
+		public enum MessageBoxType { YesNo }
+		public enum MessageBoxButton { Yes }
 	}
 }
 
