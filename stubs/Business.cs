@@ -362,7 +362,6 @@ namespace Welririx.Core.Business
 	public class ComponentList
 	{
 		private readonly Dictionary<string, IComponent> m_items = new Dictionary<string, IComponent>();
-		public UserInfo UserInfo;
 
 		public Result Add(IComponent comp, string id)
 		{

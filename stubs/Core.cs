@@ -65,7 +65,7 @@ namespace Welririx.Core
 	/// <summary>The application server: settings, component creation by moniker, today's date, the schema loader.</summary>
 	public static class ServerApplication
 	{
-		/// <summary>Settings: "Database" (the SQLite file), "Schema" (its schema), "Rights" (the rights file), "Today".</summary>
+		/// <summary>Settings: "Database" (the SQLite file), "Schema" and "Data" (the scripts that create it), "Rights" (the rights file), "Today".</summary>
 		public static NameValueCollection Settings = new NameValueCollection(ConfigurationManager.AppSettings);
 
 		public static IComponent NewComponent(string moniker, object parent, CurrentUser user)
@@ -120,7 +120,6 @@ namespace Welririx.Core
 
 	public class Employee
 	{
-		public string EmployeeId;
 		public string Name;
 		public override string ToString() { return Name; }
 	}
@@ -144,7 +143,7 @@ namespace Welririx.Core
 
 		public CurrentUser()
 		{
-			UserInfo.Employee = new Employee { EmployeeId = "1", Name = ServerApplication.Settings["Employee"] ?? "Planner" };
+			UserInfo.Employee = new Employee { Name = "Planner" };
 		}
 
 		public string GetProvider() { return UserInfo.UsersDefaultProvider; }
