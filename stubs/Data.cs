@@ -159,16 +159,24 @@ namespace Welririx.Core.Data
 				|| t == typeof(bool) || t == typeof(decimal) || t == typeof(double) || t.IsEnum;
 		}
 
+		private static List<Type> s_components;
+		private static int s_assemblies;
+
+		/// <summary>The component classes of the loaded assemblies, looked up again when more are loaded.</summary>
 		private static List<Type> Components()
 		{
+			Assembly[] loaded = AppDomain.CurrentDomain.GetAssemblies();
+			if (s_components != null && s_assemblies == loaded.Length) return s_components;
 			List<Type> types = new List<Type>();
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in loaded)
 			{
 				if (a.IsDynamic) continue;
 				Type[] all;
 				try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(t => t != null).ToArray(); }
 				types.AddRange(all.Where(t => !t.IsAbstract && typeof(BusinessObject).IsAssignableFrom(t)));
 			}
+			s_assemblies = loaded.Length;
+			s_components = types;
 			return types;
 		}
 
