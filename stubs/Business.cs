@@ -54,6 +54,12 @@ namespace Welririx.Core.Business
 		private readonly Dictionary<string, BusinessObject> m_refs = new Dictionary<string, BusinessObject>();
 		private readonly Dictionary<string, BusinessCollection> m_children = new Dictionary<string, BusinessCollection>();
 		private bool m_loadTried;
+		/// <summary>The fields set since the component was last loaded or stored.</summary>
+		private readonly HashSet<string> m_set = new HashSet<string>();
+		/// <summary>The column values and reference keys as last loaded or stored: Update writes what differs.</summary>
+		private Dictionary<string, object> m_stored;
+		/// <summary>LoadByKey found no row for the key.</summary>
+		private bool m_gone;
 
 		protected BusinessObject(string keyName) { KeyName = keyName; AutoLoad = true; }
 
@@ -78,13 +84,16 @@ namespace Welririx.Core.Business
 			}
 		}
 
-		// A reference set by key alone loads itself on first use of another property.
+		// A reference set by key alone loads itself on first use of another property; the fields set on it stay.
 		private void EnsureLoaded(string name)
 		{
 			if (name != KeyName && !IsLoaded && !m_loadTried && AutoLoad && HasKey)
 			{
 				m_loadTried = true;
+				Dictionary<string, object> set = m_set.ToDictionary(n => n, n => m_values[n]);
 				LoadByKey();
+				m_gone = false;
+				foreach (KeyValuePair<string, object> v in set) Set(v.Key, v.Value);
 			}
 		}
 
@@ -99,7 +108,8 @@ namespace Welririx.Core.Business
 
 		protected void Set(string name, object value)
 		{
-			if (name == KeyName && !object.Equals(KeyValue, value)) { IsLoaded = false; m_loadTried = false; }
+			if (name == KeyName && !object.Equals(KeyValue, value)) { IsLoaded = false; m_loadTried = false; m_gone = false; }
+			else if (name != KeyName) m_set.Add(name);
 			m_values[name] = value;
 		}
 
@@ -139,8 +149,10 @@ namespace Welririx.Core.Business
 			m_values.Clear();
 			m_refs.Clear();
 			m_children.Clear();
+			m_set.Clear();
 			IsLoaded = false;
 			m_loadTried = false;
+			m_gone = false;
 			return Result.Success;
 		}
 
@@ -150,7 +162,8 @@ namespace Welririx.Core.Business
 			if (!HasKey) return Result.NoDataFound;
 			EntityInfo info = EntityInfo.Of(GetType());
 			DataTable table = Database.Query("SELECT * FROM " + info.Table + " WHERE " + KeyName + " = @p0", KeyValue);
-			if (table.Rows.Count == 0) return Result.NoDataFound;
+			m_gone = table.Rows.Count == 0;
+			if (m_gone) return Result.NoDataFound;
 			Fill(table.Rows[0]);
 			return Result.Success;
 		}
@@ -177,34 +190,47 @@ namespace Welririx.Core.Business
 			}
 			IsLoaded = true;
 			m_loadTried = true;
+			m_set.Clear();
+			m_stored = Row();
 		}
 
-		/// <summary>The component's own rules, checked before it is stored.</summary>
-		protected virtual Result Validate() { return Result.Success; }
-
-		/// <summary>Stores the component: a new one is inserted with a fresh key, a loaded one updated.</summary>
-		public virtual Result Update()
+		/// <summary>The values to store: each column's, and each reference's key, by column name.</summary>
+		private Dictionary<string, object> Row()
 		{
-			Result result = Validate();
-			if (!result.IsSuccess) return result;
 			EntityInfo info = EntityInfo.Of(GetType());
-			List<string> names = new List<string>();
-			List<object> values = new List<object>();
-			foreach (PropertyInfo p in info.Columns)
+			Dictionary<string, object> row = new Dictionary<string, object>();
+			foreach (PropertyInfo p in info.Columns.Where(c => c.Name != KeyName))
 			{
-				if (p.Name == KeyName) continue;
-				names.Add(p.Name);
 				object v;
 				m_values.TryGetValue(p.Name, out v);
-				values.Add(v);
+				row[p.Name] = Database.ToDb(v);
 			}
 			foreach (PropertyInfo p in info.References)
 			{
 				BusinessObject r;
 				m_refs.TryGetValue(p.Name, out r);
-				names.Add(p.Name);
-				values.Add(r != null && r.HasKey ? r.KeyValue : null);
+				row[p.Name] = r != null && r.HasKey ? Database.ToDb(r.KeyValue) : null;
 			}
+			return row;
+		}
+
+		/// <summary>The component's own rules, checked before it is stored.</summary>
+		protected virtual Result Validate() { return Result.Success; }
+
+		/// <summary>
+		/// Stores the component: a new one is inserted with a fresh key; a loaded one has the columns
+		/// that changed since it was loaded or stored updated. One whose row is gone is not stored.
+		/// </summary>
+		public virtual Result Update()
+		{
+			Result result = Validate();
+			if (!result.IsSuccess) return result;
+			EntityInfo info = EntityInfo.Of(GetType());
+			Result gone = new Result(4103, ResultSeverity.Error, info.Table + " " + KeyValue + " no longer exists.");
+			if (m_gone) return gone;
+			Dictionary<string, object> row = Row();
+			List<string> names = row.Keys.Where(n => !IsLoaded || !object.Equals(row[n], m_stored[n])).ToList();
+			List<object> values = names.Select(n => row[n]).ToList();
 			if (!IsLoaded)
 			{
 				if (info.Key.PropertyType == typeof(int))
@@ -219,12 +245,14 @@ namespace Welririx.Core.Business
 				IsLoaded = true;
 				m_loadTried = true;
 			}
-			else
+			else if (names.Count > 0)
 			{
 				values.Add(KeyValue);
-				Database.Execute("UPDATE " + info.Table + " SET " + string.Join(", ", names.Select((n, i) => n + " = @p" + i))
-					+ " WHERE " + KeyName + " = @p" + names.Count, values.ToArray());
+				if (Database.Execute("UPDATE " + info.Table + " SET " + string.Join(", ", names.Select((n, i) => n + " = @p" + i))
+					+ " WHERE " + KeyName + " = @p" + names.Count, values.ToArray()) == 0) return gone;
 			}
+			m_set.Clear();
+			m_stored = row;
 			if (ProcessCollectionsRecursively)
 			{
 				foreach (BusinessCollection c in m_children.Values)
@@ -337,7 +365,7 @@ namespace Welririx.Core.Business
 			return m_items.Count > 0 ? Result.Success : Result.NoDataFound;
 		}
 
-		/// <summary>Stores a parent's child rows: each item refers to the parent; removed rows are deleted.</summary>
+		/// <summary>Stores a parent's child rows: each item refers to the parent and stores what changed; removed rows are deleted.</summary>
 		internal Result SaveAll(BusinessObject parent)
 		{
 			Result result = Result.Success;
