@@ -92,7 +92,7 @@ namespace Welririx.Example
 				System.Collections.Generic.List<string> fields = new System.Collections.Generic.List<string>();
 				foreach (System.Web.UI.Control c in Descendants(top.Page))
 				{
-					if (!IsShown(c)) continue;
+					if (c.ID == null || !WebHost.Shown(c)) continue;
 					string name = WebHost.DecoratedName(c);
 					object value = top.Values[name];
 					GridState gs = value as GridState;
@@ -129,12 +129,6 @@ namespace Welririx.Example
 				top.Page.Commands.Clear();
 			}
 			foreach (string m in WebHost.Messages) Console.WriteLine("  " + m);
-		}
-
-		private static bool IsShown(System.Web.UI.Control c)
-		{
-			for (System.Web.UI.Control p = c; p != null; p = p.Parent) if (!p.Visible) return false;
-			return c.ID != null;
 		}
 
 		private static System.Collections.Generic.IEnumerable<System.Web.UI.Control> Descendants(System.Web.UI.Control root)

@@ -1,6 +1,5 @@
 <%@ Control Language="c#" Inherits="Welririx.CDR.Planning.PlanHearingApplicationDetails" %>
-<wx:Button id="btnAddDetail" runat="server" Text="Add" OnClick="OnAddDetail" />
-<wx:Grid id="gridApplicationDetails" runat="server" Bind="PlanHearing.Application.ApplicationDetails">
+<wx:Grid id="gridApplicationDetails" runat="server" Bind="PlanHearing.Application.ApplicationDetails" OnRowAdd="OnAddDetail">
 	<wx:GridColumn id="gcKey" runat="server" Bind="ApplicationDetail.ApplicationDetailKey" Key="true" />
 	<wx:GridColumn id="gridColumn1" runat="server" Bind="ApplicationDetail.ApplicationDetailType.Description" />
 	<wx:GridColumn id="gcComments" runat="server" Bind="ApplicationDetail.Comments" />

@@ -1,6 +1,5 @@
 <%@ Control Language="c#" Inherits="Welririx.CDR.Planning.PlanHearingDetailsViewer" %>
-<wx:Button id="btnAddHearingDetail" runat="server" Text="Add" OnClick="OnAddHearingDetail" />
-<wx:Grid id="gridHearingDetails" runat="server" Bind="PlanHearing.Details" ZoomMoniker="Welririx.CDR.Planning.PlanHearingViewerDetailApplet">
+<wx:Grid id="gridHearingDetails" runat="server" Bind="PlanHearing.Details" OnRowAdd="OnAddHearingDetail" ZoomMoniker="Welririx.CDR.Planning.PlanHearingViewerDetailApplet">
 	<wx:GridColumn id="gcKey" runat="server" Bind="HearingDetail.HearingDetailKey" Key="true" />
 	<wx:GridColumn id="gridColumn1" runat="server" Bind="HearingDetail.HearingDetailType.Description" />
 	<wx:GridColumn id="gcComments" runat="server" Bind="HearingDetail.Comments" />

@@ -1,6 +1,6 @@
 <%@ Control Language="c#" Inherits="Welririx.CDR.Planning.PlanningHearingGrid" %>
 <wx:Button id="btnAddHearing" runat="server" Text="Add" OnClick="OnAddNewPlanHearing" />
-<wx:Grid id="gdPlanHearing" runat="server" ZoomMoniker="Welririx.CDR.Planning.HearingInfoViewerApplet">
+<wx:Grid id="gdPlanHearing" runat="server" ZoomMoniker="Welririx.CDR.Planning.HearingInfoViewerApplet" OnZoomClosed="ReloadPlanHearingCollection">
 	<wx:GridColumn id="KEY" runat="server" Bind="PlanHearing.PlanHearingKey" Key="true" />
 	<wx:GridColumn id="TYPE" runat="server" Bind="PlanHearing.HearingType.HearingType" />
 	<wx:GridColumn id="NAME" runat="server" Bind="PlanHearing.Name" />

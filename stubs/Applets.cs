@@ -43,6 +43,8 @@ namespace Welririx.UI.Web
 	{
 		internal AppletInstance Instance;
 		private Hashtable m_state = new Hashtable();
+		/// <summary>The controls whose values this request's handler set.</summary>
+		internal readonly HashSet<string> SetNames = new HashSet<string>();
 
 		public VContext VContext = new VContext();
 		public ComponentList CompList = new ComponentList();
@@ -227,6 +229,7 @@ namespace Welririx.UI.Web
 			string name = NameOf(id);
 			if (name == null) return new Result(4202, ResultSeverity.Error, "No control " + id);
 			VContext.ControlValues[name] = value;
+			SetNames.Add(name);
 			if (VContext.Window != null) VContext.Window.Filled.Add(name);
 			return Result.Success;
 		}
@@ -281,6 +284,7 @@ namespace Welririx.UI.Web
 		private const string KeyState = "InfoViewer.Key";
 		private const string KeysState = "InfoViewer.Keys";
 		private const string CompState = "InfoViewer.Component";
+		internal const string EditState = "InfoViewer.Edit";
 
 		/// <summary>A viewer opens its page.</summary>
 		public override Result InitView()
@@ -309,12 +313,14 @@ namespace Welririx.UI.Web
 		public virtual Result InfoNextButtonClicked(object val, bool windowClosed) { return Moved(val); }
 		public virtual Result InfoPreviousButtonClicked(object val, bool windowClosed) { return Moved(val); }
 
-		/// <summary>The viewer's component is loaded by the key moved to.</summary>
+		/// <summary>The viewer's component is loaded by the key moved to, in view mode; past an end ("") the viewer stays.</summary>
 		private Result Moved(object val)
 		{
+			if (Converter.CastToString(val).Length == 0) return Result.Success;
 			SaveStateValue(KeyState, val);
+			ClearStateValue(EditState);
 			BusinessObject comp = CompList.GetByID((string)GetStateValue(CompState)) as BusinessObject;
-			if (comp == null || Converter.CastToString(val).Length == 0) return Result.Success;
+			if (comp == null) return Result.Success;
 			bool intKey = EntityInfo.Of(comp.GetType()).Key.PropertyType == typeof(int);
 			comp.KeyValue = intKey ? (object)Converter.CastToInt(val) : Converter.CastToString(val);
 			return comp.LoadByKey();
@@ -328,7 +334,7 @@ namespace Welririx.UI.Web
 		/// <summary>Puts the viewer in edit mode.</summary>
 		public virtual Result InfoEditButtonClicked(string editID)
 		{
-			SaveStateValue("InfoViewer.Edit", true);
+			SaveStateValue(EditState, true);
 			return Result.Success;
 		}
 

@@ -108,6 +108,8 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>The applet method fired by a zoom, or ZoomMoniker: the applet that a zoom opens with the row's key.</summary>
 		public string OnZoom = "";
 		public string ZoomMoniker = "";
+		/// <summary>The applet method run when the window that ZoomMoniker opened closes.</summary>
+		public string OnZoomClosed = "";
 		public bool CanAdd { get { return State.CanAdd; } set { State.CanAdd = value; } }
 		public bool CanEdit { get { return State.CanEdit; } set { State.CanEdit = value; } }
 		public bool CanDelete { get { return State.CanDelete; } set { State.CanDelete = value; } }

@@ -22,7 +22,7 @@ namespace Welririx.Tests
 		public void PickedTypeBecomesADetailWhoseSavedChangeIsLogged()
 		{
 			DetailsTab();
-			WebHost.Press("btnAddHearingDetail");
+			WebHost.RowAdd("gridHearingDetails");
 			Assert.True(Disabled("NavBarSelectButton"));
 			Assert.Equal(new List<string> { "2", "4" }, Keys("HearingDetailTypeGrid"));
 			WebHost.Select("HearingDetailTypeGrid", "4");
@@ -45,7 +45,7 @@ namespace Welririx.Tests
 		public void ViewerWalksTheDetailsGrid()
 		{
 			DetailsTab();
-			WebHost.Press("btnAddHearingDetail");
+			WebHost.RowAdd("gridHearingDetails");
 			WebHost.Select("HearingDetailTypeGrid", "4");
 			WebHost.Press("NavBarSelectButton");
 			WebHost.Zoom("gridHearingDetails", "2");

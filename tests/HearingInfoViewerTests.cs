@@ -50,6 +50,7 @@ namespace Welririx.Tests
 		public void ResultCodeTheTypeRejectsAndCompleteDateBeforeStartSaveNothing()
 		{
 			View("4");
+			WebHost.Press("btEdit");
 			WebHost.ShowTab("tabPage2");
 			WebHost.Type("ebResult", "XX");
 			WebHost.Press("btSave");
@@ -67,6 +68,7 @@ namespace Welririx.Tests
 		public void ResultTextAndCompleteDateRequireEachOther()
 		{
 			View("4");
+			WebHost.Press("btEdit");
 			WebHost.ShowTab("tabPage2");
 			WebHost.Type("ebResult", "APPR");
 			Assert.True(((EditBox)WebHost.Find(WebHost.Top.Page, "ebCompleteOn")).Required);
@@ -91,6 +93,7 @@ namespace Welririx.Tests
 		public void AttendeesAreEditedInTheirGridAndSavedWithTheHearing()
 		{
 			View("2");
+			WebHost.Press("btEdit");
 			WebHost.ShowTab("tabPage3");
 			WebHost.RowDelete("gdAttendee", "3");
 			WebHost.RowAdd("gdAttendee");
@@ -105,11 +108,11 @@ namespace Welririx.Tests
 		{
 			View("2");
 			WebHost.ShowTab("tpgHearingDetailsPage");
-			WebHost.Press("btnAddHearingDetail");
+			WebHost.RowAdd("gridHearingDetails");
 			WebHost.Select("HearingDetailTypeGrid", "2");
 			WebHost.Press("NavBarSelectButton");
 			Assert.Equal(1L, Count("SELECT COUNT(*) FROM HearingDetail WHERE PlanHearing = 2"));
-			WebHost.Press("btnAddHearingDetail");
+			WebHost.RowAdd("gridHearingDetails");
 			WebHost.Select("HearingDetailTypeGrid", "4");
 			WebHost.Press("NavBarSelectButton");
 			Assert.Equal(new List<string> { "2", "3" }, Keys("gridHearingDetails"));
@@ -121,12 +124,12 @@ namespace Welririx.Tests
 		{
 			View("2");
 			WebHost.ShowTab("tpgApplDetailsPage");
-			WebHost.Press("btnAddDetail");
+			WebHost.RowAdd("gridApplicationDetails");
 			Assert.Equal(new List<string> { "3", "2" }, Keys("ApplicationDetailTypeGrid"));
 			WebHost.Select("ApplicationDetailTypeGrid", "2");
 			WebHost.Press("NavBarSelectButton");
 			Assert.Equal(new List<string> { "2" }, Keys("gridApplicationDetails"));
-			WebHost.Press("btnAddDetail");
+			WebHost.RowAdd("gridApplicationDetails");
 			WebHost.Select("ApplicationDetailTypeGrid", "3");
 			WebHost.Press("NavBarSelectButton");
 			Assert.Equal(new List<string> { "2", "3" }, Keys("gridApplicationDetails"));
@@ -141,12 +144,14 @@ namespace Welririx.Tests
 			WebHost.OpenApplet("Welririx.CDR.Planning.PlanApplicationViewerApplet", 3);
 			Assert.Equal("Received", Field("ebStatus"));
 			WebHost.Zoom("gdPlanHearing", "4");
+			WebHost.Press("btEdit");
 			WebHost.ShowTab("tabPage2");
 			WebHost.Type("ebResult", "DENY");
 			WebHost.Type("ebCompleteOn", "2026-12-15 17:00");
 			WebHost.Press("btSave");
 			WebHost.Press("btClose");
 			Assert.Equal("Heard", Field("ebStatus"));
+			Assert.Equal("DENY", Grid("gdPlanHearing").Rows[0].Cells[7].Value);
 		}
 
 		[Fact]

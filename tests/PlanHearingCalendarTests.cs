@@ -63,6 +63,7 @@ namespace Welririx.Tests
 			WebHost.Press("btnDay");
 			WebHost.Zoom("gdItems", "6");
 			Assert.Equal("Rezoning second", Field("ebName"));
+			WebHost.Press("btEdit");
 			WebHost.Type("ebScheduleOn", "2026-12-21 09:00");
 			WebHost.Press("btnSaveInformation");
 			WebHost.Close();
