@@ -1,6 +1,6 @@
 -- Sample data for the start and the tests. Keys start at 2: a key of 1 or less means a new record.
 INSERT INTO ApplicationType VALUES (2, 'Subdivision', 'Subdivision plan'), (3, 'Rezoning', 'Rezoning by-law');
-INSERT INTO PlanApplicationStatus VALUES ('NEW', 'Received', 'HEARD'), ('HEARD', 'Heard', 'DECIDED'), ('DECIDED', 'Decided', NULL);
+INSERT INTO PlanApplicationStatus VALUES ('NEW', 'Received', 'HEARD'), ('HEARD', 'Heard', NULL), ('DECIDED', 'Decided', NULL);
 INSERT INTO ApplicationGroup VALUES (2, 'Harbour Lands', 'Planning'), (3, 'Old Town', 'Planning'), (4, 'Permits', 'CDR');
 INSERT INTO PlanningApplication VALUES (2, 'SUB-2026-001', 2, 'NEW', 2), (3, 'SUB-2026-002', 2, 'NEW', NULL),
 	(4, 'REZ-2026-001', 3, 'HEARD', 3), (5, 'REZ-2026-002', 3, 'NEW', NULL);

@@ -297,7 +297,10 @@ namespace Welririx.CDR.Planning
 					{
 						// The hearing type is reloaded from the dropdown because the choice may
 						// have changed since the capacity check.
-						eHearing.HearingType.HearingTypeKey = Converter.CastToInt(GetControlValue("ddbHearingType"));
+						if( GetControlValue("ddbHearingType") != null )
+						{
+							eHearing.HearingType.HearingTypeKey = Converter.CastToInt(GetControlValue("ddbHearingType"));
+						}
 						result = eHearing.HearingType.LoadByKey();
 						if(result.IsSuccess)
 						{

@@ -1,6 +1,8 @@
 -- Schema of the planning hearings: one table a business component, one column a property; a column
 -- named after a component property holds the key of the row it refers to.
 CREATE TABLE ApplicationType (ApplicationTypeKey INTEGER PRIMARY KEY, ApplicationType TEXT, Description TEXT);
+-- NextStatus: the status an application takes once all its hearings have a result; only the status
+-- that waits for its hearings names one.
 CREATE TABLE PlanApplicationStatus (Code TEXT PRIMARY KEY, Description TEXT, NextStatus TEXT);
 CREATE TABLE ApplicationGroup (ApplicationGroupKey INTEGER PRIMARY KEY, ApplicationGroupName TEXT, ProductFamily TEXT);
 CREATE TABLE PlanningApplication (PlanningApplicationKey INTEGER PRIMARY KEY, ApplicationNumber TEXT,

@@ -32,8 +32,9 @@ namespace Welririx.CDR.Planning
 		public IComponentCollection ApplicationDetails { get { return Children<ApplicationDetailCollection>("ApplicationDetails", "PlanningApplication"); } }
 
 		/// <summary>
-		/// Once every hearing of the application has a result, the application moves to the status that
-		/// follows its own, and is saved; otherwise its status stays.
+		/// Once every hearing of the application has a result, the application moves to its status's
+		/// NextStatus and is saved; otherwise its status stays. Only the status that waits for the
+		/// hearings names a NextStatus, so a later save leaves the status where the first one put it.
 		/// </summary>
 		public Result ProcessNextState()
 		{

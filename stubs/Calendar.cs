@@ -87,6 +87,7 @@ namespace Welririx.UI.Web
 	{
 		private const string PopulatorState = "Calendar.Populator";
 		private const string ViewState = "Calendar.View";
+		private const string MovableState = "Calendar.Movable";
 
 		public Result InitView(string populatorMoniker)
 		{
@@ -132,8 +133,14 @@ namespace Welririx.UI.Web
 				Result result = Ask(p => p.GetSummaryCalendarItems(items, new string[0], completed, unassigned));
 				return result + Rows(items.Select(i => new object[] { i.Date.ToString("yyyy-MM-dd"), i.Date, i.Text, "" }));
 			}
-			DetailCalendarItemCollection details = Day(date, completed, unassigned);
-			return Rows(details.Select(i => new object[] { i.Key, i.Start, i.Type, i.Description }));
+			return ShowDay(Day(date, completed, unassigned));
+		}
+
+		/// <summary>Shows the day view's items; the keys of those that may be rescheduled are kept for a drag.</summary>
+		private Result ShowDay(DetailCalendarItemCollection items)
+		{
+			SaveStateValue(MovableState, items.Where(i => i.CanReschedule).Select(i => i.Key).ToList());
+			return Rows(items.Select(i => new object[] { i.Key, i.Start, i.Type, i.Description }));
 		}
 
 		private DetailCalendarItemCollection Day(DateTime date, bool completed, bool unassigned)
@@ -158,17 +165,27 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
-		/// <summary>A double-click on an item.</summary>
-		public Result OnZoomItem(object key) { return Ask(p => p.OnZoom(Converter.CastToString(key))); }
+		/// <summary>A double-click on an item; in the month view, on a day: that day is shown.</summary>
+		public Result OnZoomItem(object key)
+		{
+			if ((string)GetStateValue(ViewState) == "Day") return Ask(p => p.OnZoom(Converter.CastToString(key)));
+			SetControlValue("ebDate", DateTime.Parse((string)key, System.Globalization.CultureInfo.InvariantCulture));
+			return OnDay();
+		}
 
-		/// <summary>An item dragged onto a day (and an employee, when one is given); that day is shown.</summary>
+		/// <summary>
+		/// An item of the day view that may be rescheduled, dragged onto a day (and an employee, when one
+		/// is given): the populator gets that day's other items, and that day is shown.
+		/// </summary>
 		public Result OnDrag(string key, DateTime date, string employeeId)
 		{
+			List<string> movable = GetStateValue(MovableState) as List<string>;
+			if ((string)GetStateValue(ViewState) != "Day" || movable == null || !movable.Contains(key)) return OpenMessageBox("Not allowed.");
 			DetailCalendarItemCollection items = Day(date.Date, (bool)GetControlValue("cbShowCompleted"), (bool)GetControlValue("cbShowUnassigned"));
+			items.RemoveAll(i => i.Key == key);
 			Result result = Ask(p => p.OnRescheduleItem(key, employeeId, date, items));
-			SaveStateValue(ViewState, "Day");
 			SetControlValue("ebDate", date.Date);
-			Rows(items.Select(i => new object[] { i.Key, i.Start, i.Type, i.Description }));
+			ShowDay(items);
 			return result;
 		}
 	}
