@@ -52,6 +52,20 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
+		public void ExistingHearingSavedOverTheMaximumKeepsItsType()
+		{
+			NewHearing("PUBLIC", "2026-12-15 11:00");
+			WebHost.Press("button1");
+			WebHost.Answer("Yes");
+			WebHost.Close();
+			WebHost.OpenApplet("Welririx.CDR.Planning.CreateHearingApplet", 2);
+			WebHost.Type("ebLocation", "Annex");
+			WebHost.Press("button1");
+			WebHost.Answer("Yes");
+			Assert.Equal("Annex", Scalar("SELECT Location FROM PlanHearing WHERE PlanHearingKey = 2 AND HearingType = 2"));
+		}
+
+		[Fact]
 		public void RequiredFieldLeftEmptySavesNothing()
 		{
 			NewHearing("COUNCIL", "2026-12-16 11:00");

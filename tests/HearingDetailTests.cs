@@ -32,13 +32,37 @@ namespace Welririx.Tests
 			WebHost.Zoom("gridHearingDetails", "3");
 			Assert.Equal("Traffic review", Field("ebDescription"));
 			WebHost.Type("ebDescription", "Count the cars");
+			WebHost.ShowTab("tbComment");
+			WebHost.Type("hcComments", "At rush hour");
 			WebHost.Press("btnSaveClose");
 			Assert.Equal(2, WebHost.Windows.Count);
+			Assert.Equal("At rush hour", Grid("gridHearingDetails").Rows[1].Cells[2].Value);
 			Assert.Equal("Count the cars", Scalar("SELECT Description FROM HearingDetail WHERE HearingDetailKey = 3"));
 
 			WebHost.OpenApplet("Welririx.CDR.Planning.PlanHearingDetailLogApplet", 3);
 			Assert.Equal("Count the cars", Field("ebDescription"));
 			Assert.Equal("Count the cars", Grid("gDetailsLog").Rows[0].Cells[2].Value);
+		}
+
+		[Fact]
+		public void ChangedLogIsStoredAndADetailSavedElsewhereSurvivesTheHearingsSave()
+		{
+			WebHost.OpenApplet("Welririx.CDR.Planning.CreateHearingApplet", 2);
+			WebHost.RowChange("gdLog", "2");
+			WebHost.Type("HTMLComments1", "Notices mailed twice");
+			WebHost.Press("btnSaveLog");
+			WebHost.Press("button1");
+			Assert.Equal("Notices mailed twice", Scalar("SELECT Comments FROM PlanHearingLog WHERE HearingLogKey = 2"));
+
+			DetailsTab();
+			WebHost.OpenApplet("Welririx.CDR.Planning.PlanHearingViewerDetailApplet", 2);
+			WebHost.Type("ebDescription", "Night survey");
+			WebHost.Press("btnSaveClose");
+			WebHost.Press("btEdit");
+			WebHost.Type("ebDocketNumber", "D-555");
+			WebHost.Press("btSave");
+			Assert.Equal("Night survey", Scalar("SELECT Description FROM HearingDetail WHERE HearingDetailKey = 2"));
+			Assert.Equal("D-555", Scalar("SELECT DocketNumber FROM PlanHearing WHERE PlanHearingKey = 2"));
 		}
 
 		[Fact]
@@ -49,6 +73,7 @@ namespace Welririx.Tests
 			WebHost.Select("HearingDetailTypeGrid", "4");
 			WebHost.Press("NavBarSelectButton");
 			WebHost.Zoom("gridHearingDetails", "2");
+			WebHost.Press("btPrevious");
 			WebHost.Press("btNext");
 			Assert.Equal("Traffic review", Field("ebDetailType"));
 		}

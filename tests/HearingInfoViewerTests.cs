@@ -44,6 +44,9 @@ namespace Welririx.Tests
 			WebHost.Press("btSave");
 			Assert.Equal("APPR", Scalar("SELECT HearingResult FROM PlanHearing WHERE PlanHearingKey = 4"));
 			Assert.Equal("HEARD", Scalar("SELECT PlanApplicationStatus FROM PlanningApplication WHERE PlanningApplicationKey = 3"));
+			WebHost.Press("btPrevious");
+			WebHost.Type("ebResult", "DENY");
+			Assert.Equal("Message: ebResult cannot be edited.", Messages);
 		}
 
 		[Fact]
@@ -143,6 +146,8 @@ namespace Welririx.Tests
 		{
 			WebHost.OpenApplet("Welririx.CDR.Planning.PlanApplicationViewerApplet", 3);
 			Assert.Equal("Received", Field("ebStatus"));
+			WebHost.RowDelete("gdPlanHearing", "4");
+			Assert.Equal("Message: Not allowed.", Messages);
 			WebHost.Zoom("gdPlanHearing", "4");
 			WebHost.Press("btEdit");
 			WebHost.ShowTab("tabPage2");
@@ -163,20 +168,54 @@ namespace Welririx.Tests
 			Assert.True(Shown("tabPageHidden"));
 			Assert.Equal("tabPageHidden", ((TabPane)WebHost.Find(WebHost.Top.Page, "tpHearingInfo")).CurrentTab);
 			Assert.True(((Button)WebHost.Find(WebHost.Top.Page, "btReports")).Disabled);
+			WebHost.Type("ebLocation", "Hacked hall");
+			Assert.Equal("Message: ebLocation is not shown.", Messages);
 		}
 
 		[Fact]
-		public void EditWithoutUpdateRightsIsRefused()
+		public void EditWithoutUpdateRightsIsRefusedAndNothingIsStored()
 		{
-			Grant("CDR/Planning/Status Codes", "CDR/Planning/Application Types/Subdivision/Hearing/PUBLIC/View Hearing/View Record Results/View Record Results");
+			Grant("CDR/Planning/Application Types", "CDR/Planning/Status Codes/Hearing/View Hearing/View");
 			View("2");
-			Assert.False(Shown("tabPage1"));
-			Assert.True(Shown("tabPage2"));
 			WebHost.Press("btEdit");
 			Assert.Equal("Message: You do not have access to edit this hearing.", Messages);
-			WebHost.ShowTab("tabPage2");
+			WebHost.Type("ebLocation", "Hacked hall");
+			Assert.Equal("Message: ebLocation cannot be edited.", Messages);
+			WebHost.Press("btSave");
+			Assert.Equal("Message: btSave is disabled.", Messages);
+			WebHost.Press("btnSaveInformation");
+			Assert.Equal("City Hall", Scalar("SELECT Location FROM PlanHearing WHERE PlanHearingKey = 2"));
+		}
+
+		[Fact]
+		public void ResultsWithoutTheirUpdateRightOpenFirstAndRefuseTypingInEditMode()
+		{
+			Grant("CDR/Planning/Status Codes", "CDR/Planning/Application Types/Subdivision/Hearing/PUBLIC/View Hearing/Update",
+				"CDR/Planning/Application Types/Subdivision/Hearing/PUBLIC/View Hearing/View Record Results/View Record Results");
+			View("2");
+			Assert.False(Shown("tabPage1"));
+			Assert.Equal("tabPage2", ((TabPane)WebHost.Find(WebHost.Top.Page, "tpHearingInfo")).CurrentTab);
+			WebHost.Press("btEdit");
+			Assert.Empty(WebHost.Messages);
 			WebHost.Type("ebResult", "APPR");
 			Assert.Equal("Message: ebResult cannot be edited.", Messages);
+		}
+
+		[Fact]
+		public void RowActionsThatTheGridsRightsDenyAreRefused()
+		{
+			string type = "CDR/Planning/Application Types/Subdivision/Hearing/PUBLIC/View Hearing/";
+			Grant("CDR/Planning/Status Codes", type + "View Log/View Log/View Log", type + "View Hearing Details/View Hearing Details");
+			View("2");
+			WebHost.RowAdd("gdLog");
+			Assert.Equal("Message: Not allowed.", Messages);
+			WebHost.RowChange("gdLog", "2");
+			Assert.Equal("Message: Not allowed.", Messages);
+			WebHost.ShowTab("tpgHearingDetailsPage");
+			WebHost.RowAdd("gridHearingDetails");
+			Assert.Equal("Message: Not allowed.", Messages);
+			Assert.Equal(2, WebHost.Windows.Count);
+			Assert.Equal(1L, Count("SELECT COUNT(*) FROM PlanHearingLog WHERE PlanHearing = 2"));
 		}
 	}
 }

@@ -103,6 +103,10 @@ namespace Welririx.Tests
 			WebHost.Type("ebApplicationType", "Sub");
 			WebHost.Press("btnSearch");
 			Assert.Equal(new List<string> { "2" }, Keys("gdSearch"));
+			WebHost.Press("btnClear");
+			Assert.Equal("", Field("ebHearingType"));
+			WebHost.Press("btnSearch");
+			Assert.Equal(new List<string> { "2", "3" }, Keys("gdSearch"));
 			WebHost.Select("gdSearch", "2");
 			WebHost.Press("btnSelect");
 			Assert.Equal("PUBLIC", Field("ebHearingType"));

@@ -42,6 +42,14 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
+		public void RecordingAgainLeavesTheStatusWhereTheFirstSavePutIt()
+		{
+			Record("5", "APPR");
+			WebHost.Press("button1");
+			Assert.Equal("HEARD", Scalar("SELECT PlanApplicationStatus FROM PlanningApplication WHERE PlanningApplicationKey = 4"));
+		}
+
+		[Fact]
 		public void ApplicationWithAHearingStillOpenKeepsItsStatus()
 		{
 			Record("2", "DENY");

@@ -24,10 +24,14 @@ namespace Welririx.Tests
 		{
 			Calendar();
 			Assert.Equal(new List<string> { "2026-12-10 1 hearing(s) ", "2026-12-15 3 hearing(s) ", "2026-12-18 1 hearing(s) " }, Texts());
-			WebHost.Type("ebDate", "2026-12-15");
-			WebHost.Press("btnDay");
+			WebHost.Drag("3", "2026-12-17", "");
+			Assert.Equal("Message: Not allowed.", Messages);
+			WebHost.Zoom("gdItems", "2026-12-15");
 			Assert.Equal(new List<string> { "2 Hearing PUBLIC hearing", "3 Hearing COUNCIL hearing", "4 Hearing PUBLIC hearing" }, Texts());
 			Assert.Equal(new DateTime(2026, 12, 15, 14, 0, 0), Grid("gdItems").Rows[1].Cells[1].Value);
+
+			WebHost.Drag("2", "2026-12-15", "");
+			Assert.Equal(new List<string> { "3 Hearing COUNCIL hearing", "4 Hearing PUBLIC hearing", "2 Hearing PUBLIC hearing" }, Texts());
 
 			WebHost.Drag("3", "2026-12-17", "");
 			Assert.Equal(new DateTime(2026, 12, 17), Scalar("SELECT ScheduleDateTime FROM PlanHearing WHERE PlanHearingKey = 3"));
@@ -50,9 +54,28 @@ namespace Welririx.Tests
 		public void DragOntoAnEmployeeIsRefused()
 		{
 			Calendar();
+			WebHost.Type("ebDate", "2026-12-18");
+			WebHost.Press("btnDay");
 			WebHost.Drag("6", "2026-12-19", "E7");
 			Assert.Equal("Error: Planning Hearings cannot be assigned to employees.", Messages);
 			Assert.Equal(new DateTime(2026, 12, 18, 9, 0, 0), Scalar("SELECT ScheduleDateTime FROM PlanHearing WHERE PlanHearingKey = 6"));
+		}
+
+		[Fact]
+		public void DragOfAHearingDeletedMeanwhileFailsAndStoresNothing()
+		{
+			Calendar();
+			WebHost.Type("ebDate", "2026-12-15");
+			WebHost.Press("btnDay");
+			WebHost.OpenApplet("Welririx.CDR.Planning.HearingResultApplet");
+			WebHost.Press("btnSearch");
+			WebHost.Select("gdHearingList", "4");
+			WebHost.Press("mcmdDelete");
+			WebHost.Press("btnOK");
+			WebHost.Close();
+			WebHost.Drag("4", "2026-12-17", "");
+			Assert.Equal("Error: PlanHearing 4 no longer exists.", Messages);
+			Assert.Equal(4L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM PlanHearing")));
 		}
 
 		[Fact]
