@@ -99,10 +99,12 @@ namespace Welririx.Example
 					if (gs != null)
 					{
 						Console.WriteLine("  grid " + name + ": " + string.Join(", ", gs.Columns.Where(col => !col.HideAlways).Select(col => col.ID)));
+						// Where the key column is hidden, each row begins with the key that the row commands take.
+						bool hiddenKey = gs.Columns.Any(col => col.Key && col.HideAlways);
 						foreach (GridState.GridRow row in gs.Rows)
 						{
 							string mark = gs.SelectedKeys.Any(k => Converter.CastToString(k) == Converter.CastToString(row.Key)) ? "*" : " ";
-							Console.WriteLine("   " + mark + " " + string.Join(" | ", row.Cells.Where(cell => !cell.Column.HideAlways).Select(cell => Converter.CastToString(cell.Value))));
+							Console.WriteLine("   " + mark + " " + (hiddenKey ? "[" + Converter.CastToString(row.Key) + "] " : "") + string.Join(" | ", row.Cells.Where(cell => !cell.Column.HideAlways).Select(cell => Converter.CastToString(cell.Value))));
 						}
 					}
 					else if (c is TabPage)
