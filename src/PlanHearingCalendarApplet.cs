@@ -81,7 +81,7 @@ namespace Welririx.CDR.Planning
 				if (retVal.IsSuccess && phearingList.Count > 0)
 				{
 					//Creates an item for each date.
-					for (DateTime x = oItems.BeginRange; x < oItems.EndRange; x = x.AddDays(1))
+					for (DateTime x = oItems.BeginRange; x <= oItems.EndRange; x = x.AddDays(1))
 					{
 						//because there can be more than one entry per date, add it.
 						int count = 0;
@@ -219,8 +219,8 @@ namespace Welririx.CDR.Planning
 				}
 				else
 				{
-					// Only the date is kept, so the moved hearing's time becomes midnight.
-					hearing.ScheduleDateTime = startDate.Date;
+					// The hearing moves to the new day and keeps its scheduled time of day.
+					hearing.ScheduleDateTime = startDate.Date + hearing.ScheduleDateTime.TimeOfDay;
 		
 					retVal = hearing.Update();
 					if(retVal.IsSuccess)

@@ -129,7 +129,8 @@ namespace Welririx.UI.Web
 			{
 				SummaryCalendarItemCollection items = new SummaryCalendarItemCollection();
 				items.BeginRange = new DateTime(date.Year, date.Month, 1);
-				items.EndRange = items.BeginRange.AddMonths(1);
+				// As in the day view, the range ends on the last day shown.
+				items.EndRange = items.BeginRange.AddMonths(1).AddDays(-1);
 				Result result = Ask(p => p.GetSummaryCalendarItems(items, new string[0], completed, unassigned));
 				return result + Rows(items.Select(i => new object[] { i.Date.ToString("yyyy-MM-dd"), i.Date, i.Text, "" }));
 			}

@@ -20,7 +20,7 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
-		public void MonthCountsEachDaysHearingsTheDayListsThemAndADragMovesOne()
+		public void MonthCountsEachDaysHearingsTheDayListsThemAndADragMovesOneKeepingItsTime()
 		{
 			Calendar();
 			Assert.Equal(new List<string> { "2026-12-10 1 hearing(s) ", "2026-12-15 3 hearing(s) ", "2026-12-18 1 hearing(s) " }, Texts());
@@ -33,9 +33,11 @@ namespace Welririx.Tests
 			WebHost.Drag("2", "2026-12-15", "");
 			Assert.Equal(new List<string> { "3 Hearing COUNCIL hearing", "4 Hearing PUBLIC hearing", "2 Hearing PUBLIC hearing" }, Texts());
 
-			WebHost.Drag("3", "2026-12-17", "");
-			Assert.Equal(new DateTime(2026, 12, 17), Scalar("SELECT ScheduleDateTime FROM PlanHearing WHERE PlanHearingKey = 3"));
+			WebHost.Drag("3", "2026-12-31", "");
+			Assert.Equal(new DateTime(2026, 12, 31, 14, 0, 0), Scalar("SELECT ScheduleDateTime FROM PlanHearing WHERE PlanHearingKey = 3"));
 			Assert.Equal(new List<string> { "3 Hearing COUNCIL hearing" }, Texts());
+			WebHost.Press("btnMonth");
+			Assert.Equal(new List<string> { "2026-12-10 1 hearing(s) ", "2026-12-15 2 hearing(s) ", "2026-12-18 1 hearing(s) ", "2026-12-31 1 hearing(s) " }, Texts());
 		}
 
 		[Fact]
