@@ -417,9 +417,10 @@ namespace Welririx.CDR.Planning
 				else
 				{
 					// If there is no decorated name, the comments tab is filled and this method
-					// runs again. This only ends once the tab supplies a name.
-					this.Rule_swpComments();
-					this.OnSelectComments();
+					// runs again, once the fill has supplied the comments control.
+					oResult += this.Rule_swpComments();
+					if (oResult.IsSuccess && this.GetDecoratedName("hcComments") != null)
+						oResult += this.OnSelectComments();
 				}
 			}
 

@@ -417,7 +417,7 @@ namespace Welririx.CDR.Planning
 					}
 					else  if (strPage.Equals ("PlanningHearingTypePopupLite"))//filter from State
 					{
-						sTempHearingType = GetStateValue(HEARINGTYPE).ToString(); 
+						sTempHearingType = Converter.CastToString(GetStateValue(HEARINGTYPE)); 
 					}
 					else if(strPage == "PlanningHearingTypePopupWApplType")
 					{
@@ -462,7 +462,7 @@ namespace Welririx.CDR.Planning
 
 					if (nPlanningTypeKey > 1)
 					{
-						wheres.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearingType.ApplicationType", ComparisonOperator.Starts, nPlanningTypeKey));
+						wheres.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearingType.ApplicationType", ComparisonOperator.EqualsTo, nPlanningTypeKey));
 					}
 					if (sPlanApplType.Length > 0)
 					{
@@ -471,7 +471,7 @@ namespace Welririx.CDR.Planning
 			
 					if (nProcessStateKey > 1)
 					{
-						wheres.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearingType.AddOnProcessState", ComparisonOperator.Starts, nProcessStateKey));
+						wheres.Add(new IDOperativeByCommonID("CDR.Planning", "PlanHearingType.AddOnProcessState", ComparisonOperator.EqualsTo, nProcessStateKey));
 					}
                     if (wheres != null)
                     {

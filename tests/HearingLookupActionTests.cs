@@ -133,11 +133,20 @@ namespace Welririx.Tests
 		}
 
 		[Fact]
-		public void HearingTypePopupWithTextAndKeyPresetsTheTypedText()
+		public void HearingTypePopupWithTextAndKeyPresetsTheTypedTextAndMatchesTheWholeKey()
 		{
+			Scalar("INSERT INTO PlanHearingType VALUES (7, 'PUBLIC', 'Public hearing', NULL, '2020-01-01 00:00:00', NULL, 2, NULL, 30)");
 			WebHost.OpenApplet("Welririx.CDR.Planning.PlanningHearingTypePopupApplet", "P", 3);
 			Assert.Equal("P", Field("ebHearingType"));
 			Assert.Equal(new List<string> { "4" }, Keys("gdSearch"));
+		}
+
+		[Fact]
+		public void HearingTypePopupLiteWithoutAHearingTypeListsTheApplicationTypesTypes()
+		{
+			WebHost.OpenApplet("Welririx.CDR.Planning.PlanningHearingTypePopupApplet", 2, null, true);
+			Assert.Equal("", Messages);
+			Assert.Equal(new List<string> { "2", "3" }, Keys("gdSearch"));
 		}
 	}
 
