@@ -343,7 +343,7 @@ namespace Welririx.CDR.Planning
 					// bVerifyMaxLoad comes back true when the date is still under the type's
 					// hearing capacity; false leads to a Yes/No prompt, and the save goes on in
 					// OnMaxLoadMsgBoxClick.
-					result = eHearing.IsHearingMaxLoadOkay(eHearing.HearingType, eHearing.ScheduleDateTime, ref bVerifyMaxLoad);
+					result += eHearing.IsHearingMaxLoadOkay(eHearing.HearingType, eHearing.ScheduleDateTime, ref bVerifyMaxLoad);
 					if(result.IsSuccess)
 					{
 						if(bVerifyMaxLoad == true)

@@ -312,8 +312,8 @@ namespace Welririx.CDR.Planning
 						if (oResult.IsSuccess)
 						{
 							GridState oHearingGrid = (GridState)this.GetControlValContaining(m_HEARING_GRID_ID);
-							if (gs != null)
-								oResult = gs.ClearSelections();
+							if (oHearingGrid != null)
+								oResult = oHearingGrid.ClearSelections();
 						}
 					}
 				}

@@ -183,7 +183,7 @@ namespace Welririx.CDR.Planning
                 EventDelegate eventDelegate = new EventDelegate(PopupClosed);
                 // Passing the hearing type key limits the popup to result codes valid for that
                 // type.
-                result = CallChildApplet(componentName, eventDelegate, CDRFilterCodeGroupType.PlanHearingResult, hearing.HearingType.HearingTypeKey, resultCode.Code);
+                result = CallChildApplet(componentName, eventDelegate, CDRFilterCodeGroupType.PlanHearingResult, hearing.HearingType.HearingTypeKey, resultCode != null ? resultCode.Code : null);
             }
 
             return result;
