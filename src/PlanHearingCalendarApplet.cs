@@ -121,7 +121,7 @@ namespace Welririx.CDR.Planning
 		{
 			Result retVal = Result.Success;
 			string loadStr = "PlanHearingDailyType";
-			string loadStrPollCard = "PlanHearingDailyDesc";
+			string loadStrDesc = "PlanHearingDailyDesc";
 
 			//Only do this when Unassigned is checked.
 			if (showUnassigned)
@@ -155,19 +155,19 @@ namespace Welririx.CDR.Planning
 							// Both keys are reset per hearing because the ref calls overwrite them
 							// with localized text from the previous pass.
 							loadStr = "HearingDailyType";
-							loadStrPollCard = "HearingDailyDesc";
+							loadStrDesc = "HearingDailyDesc";
 
 							//we will need to mess with loading string
 							base.LoadLocalString(ref loadStr, loadStr);
 
 							//load hearing type
-							base.LoadLocalString(ref loadStrPollCard, loadStrPollCard, item.HearingType.HearingType);
+							base.LoadLocalString(ref loadStrDesc, loadStrDesc, item.HearingType.HearingType);
 
 							// The hearing key becomes the item key, which OnZoom and
 							// OnRescheduleItem later parse back to an int; start and end are the
 							// same instant.
-							DetailCalendarItem emp = new DetailCalendarItem(item.PlanHearingKey.ToString(), item.ScheduleDateTime, item.ScheduleDateTime, loadStr, " ", loadStrPollCard, item);
-							oItems.Add( emp );
+							DetailCalendarItem detailItem = new DetailCalendarItem(item.PlanHearingKey.ToString(), item.ScheduleDateTime, item.ScheduleDateTime, loadStr, " ", loadStrDesc, item);
+							oItems.Add( detailItem );
 						}
 						// Rescheduling is enabled only when at least one hearing was loaded, using
 						// the last localized type text.
@@ -226,21 +226,21 @@ namespace Welririx.CDR.Planning
 					if(retVal.IsSuccess)
 					{						
 						string loadStr = "HearingDailyType";
-						string loadStrPollCard;
+						string loadStrDesc;
 
-						loadStrPollCard = "HearingDailyDesc";
+						loadStrDesc = "HearingDailyDesc";
 
 						//we will need to mess with loading string
 						base.LoadLocalString(ref loadStr, loadStr);
 
 						//load hearing type
-						base.LoadLocalString(ref loadStrPollCard, loadStrPollCard, hearing.HearingType.HearingType);
+						base.LoadLocalString(ref loadStrDesc, loadStrDesc, hearing.HearingType.HearingType);
 
 						// The updated hearing is added back to the calendar collection as a
 						// reschedulable item so it shows on its new date.
-						DetailCalendarItem emp = new DetailCalendarItem(hearing.PlanHearingKey.ToString(), hearing.ScheduleDateTime, hearing.ScheduleDateTime, loadStr, " ", loadStrPollCard, hearing);
-						emp.CanReschedule = true;
-						items.Add( emp );
+						DetailCalendarItem detailItem = new DetailCalendarItem(hearing.PlanHearingKey.ToString(), hearing.ScheduleDateTime, hearing.ScheduleDateTime, loadStr, " ", loadStrDesc, hearing);
+						detailItem.CanReschedule = true;
+						items.Add( detailItem );
 					}
 				}
 			}
