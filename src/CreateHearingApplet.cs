@@ -526,23 +526,23 @@ namespace Welririx.CDR.Planning
 
 			return result;
 		}
-		private Result AddEventLog( IPlanHearingLog eventlog, IPlanHearing app )
+		private Result AddEventLog( IPlanHearingLog eventlog, IPlanHearing hearing )
 		{
 			Result result = Result.Success;
 			// New entries get their hash code as a temporary key so the grid can tell them apart
 			// before they are saved.
 			eventlog.HearingLogKey = eventlog.GetHashCode();
-			result += app.HearingLogs.Add( eventlog );
+			result += hearing.HearingLogs.Add( eventlog );
 
 			return result;
 		}
-		private Result UpdateEventLog( IPlanHearingLog eventlog, IPlanHearing app )
+		private Result UpdateEventLog( IPlanHearingLog eventlog, IPlanHearing hearing )
 		{
 			Result result = Result.Success;
 			IComponent comp = null;
 			// Entries are matched by HearingLogKey, which for unsaved entries is the hash code
 			// given in AddEventLog.
-			result += app.HearingLogs.FindByKey( eventlog.HearingLogKey, ref comp );
+			result += hearing.HearingLogs.FindByKey( eventlog.HearingLogKey, ref comp );
 			if( result.IsSuccess && comp != null )
 			{
 				((IPlanHearingLog)comp).HearingLogKey = eventlog.HearingLogKey;

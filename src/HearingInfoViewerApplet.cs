@@ -297,13 +297,13 @@ namespace Welririx.CDR.Planning
                     }
                     if (result.IsSuccess && result.IsSuccess)
                     {
-                        IPlanHearing nextComp = (IPlanHearing)CompList.GetByID(m_HEARING);
+                        IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
 
-                        if (nextComp != null)
+                        if (oHearing != null)
                         {
                             SaveStateValue("HearingKey", nPassedKey);
-                            nextComp.PlanHearingKey = nPassedKey;
-                            result = nextComp.LoadByKey();
+                            oHearing.PlanHearingKey = nPassedKey;
+                            result = oHearing.LoadByKey();
                         }
                         // Tab access is recalculated for the newly loaded hearing, because its
                         // application type, hearing type or status may differ from the last one.
@@ -365,13 +365,13 @@ namespace Welririx.CDR.Planning
                     }
                     if (result.IsSuccess && result.IsSuccess)
                     {
-                        IPlanHearing nextComp = (IPlanHearing)CompList.GetByID(m_HEARING);
+                        IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
 
-                        if (nextComp != null)
+                        if (oHearing != null)
                         {
                             SaveStateValue("HearingKey", nPassedKey);
-                            nextComp.PlanHearingKey = nPassedKey;
-                            result = nextComp.LoadByKey();
+                            oHearing.PlanHearingKey = nPassedKey;
+                            result = oHearing.LoadByKey();
                         }
                         result += SetAccessFromHearingType();
 
@@ -705,17 +705,17 @@ namespace Welririx.CDR.Planning
                 IPlanHearingLog oLog = (IPlanHearingLog)CompList.GetByID(m_Log);
                 if (oLog != null)
                 {
-                    IPlanHearing oAppl = (IPlanHearing)CompList.GetByID(m_HEARING);
-                    if (oAppl != null && GetStateValue(m_STATE_IsAddNotUpdate) != null)
+                    IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
+                    if (oHearing != null && GetStateValue(m_STATE_IsAddNotUpdate) != null)
                     {
                         bool bIsAdd = (bool)GetStateValue(m_STATE_IsAddNotUpdate);
                         if (!bIsAdd)
                         {
-                            result += UpdateEventLog(oLog, oAppl);
+                            result += UpdateEventLog(oLog, oHearing);
                         }
                         else
                         {
-                            result += AddEventLog(oLog, oAppl);
+                            result += AddEventLog(oLog, oHearing);
                         }
                     }
                     if (result.IsSuccess)
@@ -736,11 +736,11 @@ namespace Welririx.CDR.Planning
         public Result UpdateEventLogGrid(params object[] obj)
         {
             Result result = Result.Success;
-            IPlanHearing oAppl = (IPlanHearing)CompList.GetByID(m_HEARING);
+            IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
 
-            if (oAppl != null)
+            if (oHearing != null)
             {
-                result = oAppl.HearingLogs.Load();
+                result = oHearing.HearingLogs.Load();
                 if (result.IsSuccess)
                 {
                     GridState oGrdEventLogGridState = (GridState)GetControlValueContaining(m_LOG_GRID_ID);
@@ -754,15 +754,15 @@ namespace Welririx.CDR.Planning
         }
 
         /// <summary>
-        /// Add a new event log for the application.
+        /// Add a new event log for the hearing.
         /// </summary>
         /// <param name="eventlog"> Component that gets added</param>
-        /// <param name="app">Application that the component gets assigned to</param>
-        public Result AddEventLog(IPlanHearingLog eventlog, IPlanHearing app)
+        /// <param name="hearing">Hearing that the component gets assigned to</param>
+        public Result AddEventLog(IPlanHearingLog eventlog, IPlanHearing hearing)
         {
             Result result = Result.Success;
 
-            eventlog.PlanHearing = app;
+            eventlog.PlanHearing = hearing;
             result += eventlog.AddHearingLog();
 
             return result;
@@ -772,8 +772,8 @@ namespace Welririx.CDR.Planning
         /// Update the selected event log.
         /// </summary>
         /// <param name="eventlog"> Component that gets updated</param>
-        /// <param name="app">Application that the component gets assigned to</param>
-        public Result UpdateEventLog(IPlanHearingLog eventlog, IPlanHearing app)
+        /// <param name="hearing">Hearing that the component gets assigned to</param>
+        public Result UpdateEventLog(IPlanHearingLog eventlog, IPlanHearing hearing)
         {
             Result result = Result.Success;
 
@@ -865,16 +865,16 @@ namespace Welririx.CDR.Planning
                 oCode.Code = (String)GetControlValueContaining("ebResult");
             }
 
-            IPlanHearing app = (IPlanHearing)CompList.GetByID(m_HEARING);
+            IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
 
-            if (app != null)
+            if (oHearing != null)
             {
                 // pass the name of the control so that we can set it's value
                 VContext.Session[SessionPopupSource] = VContext.SourceID;
 
                 // The arguments are the group type, the hearing type key and the typed code, so
                 // the popup lists codes valid for this hearing type only.
-                result = base.CallChildApplet("Welririx.CDR.Planning.PlanFilterCodePopupApplet", new EventDelegate(PopupClosed), new object[]{CDRFilterCodeGroupType.PlanHearingResult, app.HearingType.HearingTypeKey, oCode.Code});
+                result = base.CallChildApplet("Welririx.CDR.Planning.PlanFilterCodePopupApplet", new EventDelegate(PopupClosed), new object[]{CDRFilterCodeGroupType.PlanHearingResult, oHearing.HearingType.HearingTypeKey, oCode.Code});
             }
             return result;
         }
@@ -1283,13 +1283,13 @@ namespace Welririx.CDR.Planning
                 // Duplicate detail types are skipped.
                 if (!isExist)
                 {
-                    IHearingDetail oAppDetl = (IHearingDetail)NewComponent(HearingDetailMoniker);
-                    oAppDetl.HearingDetailType.HearingDetailTypeKey = itemKey;
-                    oAppDetl.PlanHearing.PlanHearingKey = component.PlanHearingKey;
-                    result = oAppDetl.AddHearingDetail();
+                    IHearingDetail oHearingDetail = (IHearingDetail)NewComponent(HearingDetailMoniker);
+                    oHearingDetail.HearingDetailType.HearingDetailTypeKey = itemKey;
+                    oHearingDetail.PlanHearing.PlanHearingKey = component.PlanHearingKey;
+                    result = oHearingDetail.AddHearingDetail();
                     if (result.IsSuccess)
                     {
-                        component.Details.Add(oAppDetl);
+                        component.Details.Add(oHearingDetail);
                         // refresh the original grid state using the source ID stored
                         gs.Refresh(true);
                     }
