@@ -295,7 +295,7 @@ namespace Welririx.CDR.Planning
                     {
                         result = base.InfoPreviousButtonClicked(val, windowClosed);
                     }
-                    if (result.IsSuccess && result.IsSuccess)
+                    if (result.IsSuccess)
                     {
                         IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
 
@@ -363,7 +363,7 @@ namespace Welririx.CDR.Planning
                     {
                         result = base.InfoNextButtonClicked(val, windowClosed);
                     }
-                    if (result.IsSuccess && result.IsSuccess)
+                    if (result.IsSuccess)
                     {
                         IPlanHearing oHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
 
@@ -1504,8 +1504,8 @@ namespace Welririx.CDR.Planning
             IPlanHearing plHearing = (IPlanHearing)CompList.GetByID(m_HEARING);
             if (plHearing != null)
             {
-                String strApplicationType = (String)plHearing.Application.ApplicationType.ApplicationType;
-                String strHearingType = (String)plHearing.HearingType.HearingType;
+                String strApplicationType = plHearing.Application.ApplicationType.ApplicationType;
+                String strHearingType = plHearing.HearingType.HearingType;
 
                 this.CurrentHearingType = strApplicationType + "/" + strHearingType;
 
@@ -1523,7 +1523,7 @@ namespace Welririx.CDR.Planning
         {
             Result result = Result.Success;
 
-            String strApplicationType = (String)oAppl.ApplicationType.ApplicationType;
+            String strApplicationType = oAppl.ApplicationType.ApplicationType;
             // For example, "CDR/Planning/Application Types/Sub/Hearing/Public/View Hearing/".
             String strPermission = "CDR/Planning/Application Types/" + strApplicationType + "/Hearing/" + strHearingType + "/View Hearing/";
             bool bUsrHasAccess;

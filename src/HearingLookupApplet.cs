@@ -275,10 +275,8 @@ namespace Welririx.CDR.Planning
 				if (oHearing != null)
 				{
 					ArrayList arraySelectedHearings = new ArrayList();
-					GridState.GridRow grdRow;
-					foreach (GridState.GridRow grdcontrol1 in gs.SelectedRows)
+					foreach (GridState.GridRow grdRow in gs.SelectedRows)
 					{
-						grdRow = grdcontrol1;
 						object oHearingKey = grdRow.Cells.GetByInternalColumnID("PlanHearingKey").Value;
 						arraySelectedHearings.Add(oHearingKey);
 					}
@@ -337,8 +335,8 @@ namespace Welririx.CDR.Planning
 			{
 				// The current hearing type and application type values are passed to the popup as
 				// its starting values.
-				string sHearingTypeEditBox = ((object)this.GetControlValueContaining("ebHearingType")).ToString();
-				string sApplicationType = ((object)this.GetControlValueContaining("ebApplicationType")).ToString();
+				string sHearingTypeEditBox = this.GetControlValueContaining("ebHearingType").ToString();
+				string sApplicationType = this.GetControlValueContaining("ebApplicationType").ToString();
 
 				// Stores which control opened the popup. OnHearingTypeChange reads this value back
 				// to know where to write the chosen type.
@@ -358,7 +356,7 @@ namespace Welririx.CDR.Planning
 
 		public Result OnHearingTypeChange(params object[] keys)
 		{
-			Result aoResult = Result.Success;
+			Result oResult = Result.Success;
 
 			try
 			{
@@ -376,12 +374,12 @@ namespace Welririx.CDR.Planning
 						if (oPlanHearingType != null)
 						{
 							oPlanHearingType.HearingTypeKey = Converter.CastToInt(selectedHearingValue.SelectedKey);
-							aoResult = oPlanHearingType.LoadByKey();
+							oResult = oPlanHearingType.LoadByKey();
 							// The field is written only when the hearing type row exists. A
 							// missing key leaves the field unchanged.
-							if (aoResult.IsSuccess && !aoResult.IsNoDataFound)
+							if (oResult.IsSuccess && !oResult.IsNoDataFound)
 							{
-							    aoResult = this.SetControlValue(sSelectedHearingType, oPlanHearingType.HearingType);
+							    oResult = this.SetControlValue(sSelectedHearingType, oPlanHearingType.HearingType);
 							}
 						}
 					}
@@ -391,7 +389,7 @@ namespace Welririx.CDR.Planning
 			{
 				this.OpenErrorBox(ex);
 			}
-			return aoResult;
+			return oResult;
 		}
 		#endregion //Public Methods
 

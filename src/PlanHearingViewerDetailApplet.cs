@@ -142,15 +142,15 @@ namespace Welririx.CDR.Planning
 
 				if (oHearingDetail != null)
 				{
-					((IHearingDetailBase) oHearingDetail).HearingDetailKey = 
+					oHearingDetail.HearingDetailKey = 
 						Convert.ToInt32(hearingDetailKey.ToString());
 					// The component is added to CompList, and the window opened, only after a
 					// successful load. On failure the window never opens.
-					oResult = ((IServerLogical) oHearingDetail).LoadByKey();
+					oResult = oHearingDetail.LoadByKey();
 
 					if (oResult.IsSuccess)
 					{
-						this.CompList.Add((IServerLogical) oHearingDetail, m_HEARINGDETAIL_ID);
+						this.CompList.Add(oHearingDetail, m_HEARINGDETAIL_ID);
 						this.OpenWindow(PagePath + @"/PlanHearingViewerDetail.aspx", 685, 536);
 					}
 				}
@@ -305,9 +305,7 @@ namespace Welririx.CDR.Planning
 			{
 				// Assumes the access path has at least one entry. With an empty path, RemoveAt(-1)
 				// throws.
-				int nTempCnt = AccessPath.Count - 1;
-
-				AccessPath.RemoveAt(nTempCnt);
+				AccessPath.RemoveAt(AccessPath.Count - 1);
 				AccessPath.Add(UpdateView);
 
 				if (this.CurrentUser.HasAccess(AccessPath) &&
@@ -394,9 +392,7 @@ namespace Welririx.CDR.Planning
 
 			IHearingDetail oDetail = (IHearingDetail)this.CompList.GetByID(m_HEARINGDETAIL_ID);
 
-			Object oHtmlComments = this.FindControl("hcComments");
-
-			HTMLComments hc = oHtmlComments as HTMLComments;
+			HTMLComments hc = this.FindControl("hcComments") as HTMLComments;
 
 			if (hc != null)
 			{

@@ -292,16 +292,12 @@ namespace Welririx.CDR.Planning
 		{
 			Result result = Result.Success;
 
-			string grid ="gdSearch";
-			if (grid != null)
+			GridState gs = GetControlValue("gdSearch") as GridState;
+			if (gs != null && gs.SelectedRows.Count > 0)
 			{
-                GridState gs = GetControlValue(grid) as GridState;
-				if (gs != null && gs.SelectedRows.Count > 0)
-				{
-					// Returns the whole grid state so the caller can read every selected row. With
-					// no selection the popup stays open.
-					this.CloseModalView(gs);
-				}
+				// Returns the whole grid state so the caller can read every selected row. With
+				// no selection the popup stays open.
+				this.CloseModalView(gs);
 			}
 
 			return result;
