@@ -1082,8 +1082,8 @@ namespace Welririx.CDR.Planning
 
             // If both are empty or both are filled, neither is required. For example, result "A"
             // with a date set needs nothing more.
-            if (vResult.Length == 0 && vComp.CompareTo(new DateTime(1, 1, 1)) == 0 ||
-                vResult.Length > 0 && vComp.CompareTo(new DateTime(1, 1, 1)) != 0)
+            if (vResult.Length == 0 && vComp.CompareTo(DateTime.MinValue) == 0 ||
+                vResult.Length > 0 && vComp.CompareTo(DateTime.MinValue) != 0)
             {
                 // Both controls should not be required
                 result += SetControlAttribute(fnResult, "Required", "false");
@@ -1092,7 +1092,7 @@ namespace Welririx.CDR.Planning
                     result += SetControlAttribute(fnComp, "Required", "false");
                 }
             }
-            else if (vResult.Length == 0 && vComp.CompareTo(new DateTime(1, 1, 1)) != 0)
+            else if (vResult.Length == 0 && vComp.CompareTo(DateTime.MinValue) != 0)
             {
                 // Result control is required
                 result += SetControlAttribute(fnResult, "Required", "true");
