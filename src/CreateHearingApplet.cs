@@ -224,13 +224,13 @@ namespace Welririx.CDR.Planning
 						{
 							// The SOP button is enabled only when the type has procedure text that
 							// is not blank.
-							bool nDisable = true;
+							bool bDisable = true;
 							string sop = eHearing.HearingType.StandardOperationProcedure;
 							if( sop != null && sop.Trim() != "" )
 							{
-								nDisable = false;
+								bDisable = false;
 							}
-							result += Page.AddCommand( new CmdSetInternalButtonDisabled( "btnSOP", nDisable ));
+							result += Page.AddCommand( new CmdSetInternalButtonDisabled( "btnSOP", bDisable ));
 							if( result.IsSuccess )
 							{
 								result = Page.AddCommand( new CmdSetControlAttribute( "ebHearingType", "Visible", true ));
@@ -434,13 +434,13 @@ namespace Welririx.CDR.Planning
 							{
 								gs.Refresh(true);
 							}
-							bool nDisable = true;
+							bool bDisable = true;
 							string sop = eHearing.HearingType.StandardOperationProcedure;
 							if( sop != null && sop.Trim() != "" )
 							{
-								nDisable = false;
+								bDisable = false;
 							}
-							result += Page.AddCommand( new CmdSetInternalButtonDisabled( "btnSOP", nDisable ));
+							result += Page.AddCommand( new CmdSetInternalButtonDisabled( "btnSOP", bDisable ));
 							// Saved only after the type was filled in, so the SOP window never
 							// loads a type that failed to load.
 							SaveStateValue( m_CHGHEARTYPEKEY, nKey );
@@ -484,7 +484,7 @@ namespace Welririx.CDR.Planning
 					IPlanHearing eHearing = (IPlanHearing)CompList.GetByID( m_HEARING );
 					if( eHearing != null && GetStateValue( m_STATE_IsAddNotUpdate ) != null )
 					{
-						bool nAddMode = (bool) GetStateValue( m_STATE_IsAddNotUpdate );
+						bool bAddMode = (bool) GetStateValue( m_STATE_IsAddNotUpdate );
 						IPlanHearingLog newEntry = (IPlanHearingLog)NewComponent( m_Moniker_HearingLog, CurrentUser );
 						if( newEntry != null )
 						{
@@ -494,7 +494,7 @@ namespace Welririx.CDR.Planning
 							newEntry.Comments	= eLog.Comments;
 							newEntry.HearingLogKey = eLog.HearingLogKey;
 							
-							if( !nAddMode )
+							if( !bAddMode )
 							{
 								result += UpdateEventLog( newEntry, eHearing );
 							}
